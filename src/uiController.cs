@@ -124,6 +124,8 @@ public class UIController : MonoBehaviour
     }
     public void toMenu()
     {
+        Timer.timer = 180;
+        SlimeCount.count = 0;
         SceneManager.LoadScene(1);
     }
     public void openHelp()
