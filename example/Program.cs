@@ -14,6 +14,7 @@ namespace Example
     public static class Program
     {
         public const float FrameTime = 1 / 30f;
+        private const string Help = "commands: wait S, tap X Y, tap NAME, tap2 ..., click NAME, drag NAME X Y, up NAME, screen W H, show";
         public static bool quit;
 
         public static void Main()
@@ -22,7 +23,14 @@ namespace Example
             string line;
             while (!quit && (line = Console.ReadLine()) != null)
             {
-                Run(line);
+                try
+                {
+                    Run(line);
+                }
+                catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+                {
+                    Console.WriteLine(Help);
+                }
             }
         }
 
@@ -67,6 +75,13 @@ namespace Example
                 case "show":
                     foreach (Transform item in UnityEngine.Object.FindObjectsOfType<Transform>()) Console.WriteLine(Describe(item));
                     return;
+                case "click":
+                case "drag":
+                case "up":
+                    break;
+                default:
+                    Console.WriteLine(Help);
+                    return;
             }
             if (!named)
             {
@@ -85,18 +100,14 @@ namespace Example
                     return;
                 }
             }
-            else if (words[0] == "drag" && words.Length > 3)
+            else if (words[0] == "drag")
             {
                 pointer.position = new Vector2(Number(words[2]), Number(words[3]));
                 named.GetComponent<IDragHandler>()?.OnDrag(pointer);
             }
-            else if (words[0] == "up")
-            {
-                named.GetComponent<IPointerUpHandler>()?.OnPointerUp(pointer);
-            }
             else
             {
-                Console.WriteLine("commands: wait S, tap X Y, tap NAME, tap2 ..., click NAME, drag NAME X Y, up NAME, screen W H, show");
+                named.GetComponent<IPointerUpHandler>()?.OnPointerUp(pointer);
             }
         }
 

@@ -55,7 +55,7 @@ public static class Host
     }
 
     /// <summary>
-    /// Runs one frame: physics, Start, Update, coroutines, destroys, then a scene load.
+    /// Runs one frame: Start, physics, Update, coroutines, destroys, then a scene load.
     /// </summary>
     public static void Frame(float seconds, params Touch[] touches)
     {
@@ -64,7 +64,6 @@ public static class Host
         Time.deltaTime = seconds * Time.timeScale;
         time += Time.deltaTime;
         realtime += seconds;
-        Physics.Step(Time.deltaTime);
         List<MonoBehaviour> scripts = Active().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
         foreach (MonoBehaviour script in scripts.Where(s => !s.started))
         {
@@ -72,6 +71,7 @@ public static class Host
             script.started = true;
             script.Send("Start");
         }
+        Physics.Step(Time.deltaTime);
         foreach (MonoBehaviour script in scripts)
         {
             if (script.started && script.gameObject.activeInHierarchy) script.Send("Update");

@@ -30,12 +30,12 @@ public struct Vector3
 
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
-    public static Vector3 up => new Vector3(0, 1, 0);
-    public static Vector3 right => new Vector3(1, 0, 0);
-    public static Vector3 forward => new Vector3(0, 0, 1);
+    internal static Vector3 up => new Vector3(0, 1, 0);
+    internal static Vector3 right => new Vector3(1, 0, 0);
+    internal static Vector3 forward => new Vector3(0, 0, 1);
     public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 
-    public float this[int i]
+    internal float this[int i]
     {
         get => i == 0 ? x : i == 1 ? y : z;
         set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
@@ -66,9 +66,9 @@ public struct Quaternion
 {
     public float x, y, z, w;
 
-    public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+    internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-    public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+    internal static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
     /// <summary>
     /// Rotates by z, then x, then y degrees, as the engine does.
@@ -82,7 +82,7 @@ public struct Quaternion
         return new Quaternion(v.x, v.y, v.z, MathF.Cos(half));
     }
 
-    public Vector3 eulerAngles
+    internal Vector3 eulerAngles
     {
         get
         {
@@ -98,7 +98,7 @@ public struct Quaternion
     internal static Quaternion Look(Vector3 forward) =>
         Euler(-MathF.Asin(forward.y / forward.magnitude) * 180 / MathF.PI, MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI, 0);
 
-    public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+    internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
