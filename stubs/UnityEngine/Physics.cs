@@ -96,9 +96,11 @@ public static class Physics
     internal static void Step(float deltaTime)
     {
         List<Collider> all = Colliders();
-        foreach (Collider box in all)
+        Rigidbody[] bodies = all.Select(c => c.GetComponent<Rigidbody>()).ToArray();
+        for (int k = 0; k < all.Count; k++)
         {
-            Rigidbody body = box.GetComponent<Rigidbody>();
+            Collider box = all[k];
+            Rigidbody body = bodies[k];
             if (body == null) continue;
             if (body.useGravity) body.velocity.y -= gravity * deltaTime;
             box.transform.position += body.velocity * deltaTime;
@@ -121,7 +123,7 @@ public static class Physics
                 Collider a = all[i], b = all[j];
                 Vector3 depth = Depth(a, b);
                 // Boxes that touch still count, so a body resting on another gets one message.
-                if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null
+                if (bodies[i] == null && bodies[j] == null
                     || depth.x < -0.01f || depth.y < -0.01f || depth.z < -0.01f) continue;
                 now.Add((a, b));
                 if (touching.Contains((a, b)) || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
