@@ -49,8 +49,7 @@ namespace Tests
         protected static SlimeManager Pool() => Find<SlimeManager>("Manager");
 
         /// <summary>
-        /// Takes a slime (or donut) from the pool and sets it down at that point, as a spawn point
-        /// does.
+        /// Sets a slime or donut handed out by the pool down at that point, as a spawn point does.
         /// </summary>
         protected static GameObject Place(GameObject item, float x, float y, float z)
         {
@@ -59,10 +58,10 @@ namespace Tests
             return item;
         }
 
-        protected static void Tap(GameObject item, string command = "tap")
+        protected static void Tap(GameObject item)
         {
             Vector3 point = Find<Camera>("Camera").WorldToScreenPoint(item.transform.position);
-            Run(System.FormattableString.Invariant($"{command} {point.x} {point.y}"));
+            Run(System.FormattableString.Invariant($"tap {point.x} {point.y}"));
         }
 
         protected static int Active<T>() where T : Component => Object.FindObjectsOfType<T>().Length;
