@@ -13,6 +13,9 @@ public class AdsManager : MonoBehaviour
 		// Android-only Java bridge; it throws outside an Android player.
 		AndroidJavaClass jc = new AndroidJavaClass("ru.system7a.sdk.MobileAdsSdk");
 		jc.CallStatic("init", currentActivity);
+		jc.Dispose();
+		currentActivity.Dispose();
+		up.Dispose();
 	}
 
 }

@@ -69,10 +69,10 @@ public class Menu_1 : MonoBehaviour, IPointerClickHandler
             }
         }
         else {
-            // This assumes index 1 is the new copy, but FindObjectsOfType gives no ordering
-            // guarantee.
-            Destroy(gos[1].gameObject);
-            musicPlayer=gos[0];
+            // FindObjectsOfType gives no ordering guarantee, so this scene's own player is the
+            // one destroyed and the other one is kept.
+            Destroy(musicPlayer.gameObject);
+            musicPlayer=gos[0] == musicPlayer ? gos[1] : gos[0];
             musicPlayer.volume = PlayerPrefs.GetFloat("MusicVolume");
             musicLevel.value = PlayerPrefs.GetFloat("MusicVolume");
             

@@ -72,7 +72,7 @@ public class Player : MonoBehaviour
                 // repeatedly; the isCatch check prevents double counting.
                 if (touch.tapCount == 1)
                 {
-                    Catch();
+                    Catch(touch);
                 }
                 else if (touch.tapCount == 2)
                 {
@@ -118,10 +118,9 @@ public class Player : MonoBehaviour
 
     }
 
-    private void Catch()
+    private void Catch(Touch touch)
     {
-        // Always uses the first touch, whichever touch triggered the call.
-        Ray ray = camera.ScreenPointToRay(Input.touches[0].position);
+        Ray ray = camera.ScreenPointToRay(touch.position);
         RaycastHit hit;
 
         if (Physics.Raycast(ray, out hit))

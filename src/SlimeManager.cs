@@ -115,14 +115,14 @@ public class SlimeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves the donut to the end of the list and shrinks the handed-out range by one; calling it
-    /// with a donut not in the list still decrements indexD.
+    /// Moves the donut to the end of the list and shrinks the handed-out range by one; a donut made
+    /// past the pool's end joins the free part.
     /// </summary>
     public void backToList(GameObject donut)
     {
-        donutList.Remove(donut);
+        bool pooled = donutList.Remove(donut);
         donutList.Add(donut);
 
-        --indexD;
+        if (pooled) --indexD;
     }
 }

@@ -137,7 +137,9 @@ namespace Tests
             Run("wait 1");
             Tap(donut);
             Run("wait 1");
-            Tap(fruit);
+            // Another finger holds the movement stick while this one taps the fruit.
+            Vector2 point = Find<Camera>("Camera").WorldToScreenPoint(fruit.transform.position);
+            Host.Frame(Program.FrameTime, new Touch { position = new Vector2(300, 300), tapCount = 1 }, new Touch { position = point, tapCount = 1 });
             Run("wait 1");
 
             Assert.Equal(new[] { "1", "1", "1" }, new[] { Text("SlimesText"), Text("DonutsText"), Text("FruitsText") });

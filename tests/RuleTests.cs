@@ -60,6 +60,8 @@ namespace Tests
             GameObject extra = pool.getDonut();
             Assert.DoesNotContain(extra, donuts);
             Assert.Equal("Donuts(Clone)", extra.name);
+            pool.backToList(extra);
+            Assert.Same(extra, pool.getDonut());
         }
 
         [Fact]

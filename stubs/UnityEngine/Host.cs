@@ -330,11 +330,13 @@ public class AudioSource : Component
 /// <summary>
 /// A plain stand-in for the Android bridge and the ad SDK behind it: no ad, no network.
 /// </summary>
-public class AndroidJavaObject
+public class AndroidJavaObject : IDisposable
 {
     protected readonly string className;
 
     public AndroidJavaObject(string className) { this.className = className; }
+
+    public void Dispose() { }
 
     public override string ToString() => className;
 }
