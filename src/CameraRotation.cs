@@ -7,7 +7,7 @@ public class CameraRotation : MonoBehaviour
     /// <summary>
     /// Degrees of pitch per unit of stick deflection.
     /// </summary>
-    private float sn = 40.0f;
+    private float sensitivity = 40.0f;
     private float minR;
     private float maxR;
 
@@ -23,7 +23,7 @@ public class CameraRotation : MonoBehaviour
         // When the stick is released the last pitch is kept rather than recentred.
         if (stick.Vertical() != 0)
         {
-            float yRotation = -stick.Vertical() * sn;
+            float yRotation = -stick.Vertical() * sensitivity;
             yRotation = Mathf.Clamp(yRotation, minR, maxR);
             transform.localEulerAngles = new Vector3(yRotation, transform.localEulerAngles.y, transform.localEulerAngles.z);
         }

@@ -47,8 +47,8 @@ public class Menu_1 : MonoBehaviour, IPointerClickHandler
 
         // A surviving music player from an earlier visit makes two sources exist, and the
         // duplicate is destroyed.
-        AudioSource[] gos = FindObjectsOfType<AudioSource>();
-        if (gos.Length == 1)
+        AudioSource[] sources = FindObjectsOfType<AudioSource>();
+        if (sources.Length == 1)
         {
             // The music keeps playing across scenes, so the menu only creates it on the very first
             // visit.
@@ -72,7 +72,7 @@ public class Menu_1 : MonoBehaviour, IPointerClickHandler
             // FindObjectsOfType gives no ordering guarantee, so this scene's own player is the
             // one destroyed and the other one is kept.
             Destroy(musicPlayer.gameObject);
-            musicPlayer=gos[0] == musicPlayer ? gos[1] : gos[0];
+            musicPlayer=sources[0] == musicPlayer ? sources[1] : sources[0];
             musicPlayer.volume = PlayerPrefs.GetFloat("MusicVolume");
             musicLevel.value = PlayerPrefs.GetFloat("MusicVolume");
             

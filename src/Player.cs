@@ -24,11 +24,11 @@ public class Player : MonoBehaviour
     private UIController ui;
     private Slime slime;
     public int cn;
-    private List<Fruit> fruit;
+    private List<Fruit> fruits;
     public Text fruitText;
     private SlimeManager manager;
     private float speed = 3.0f;
-    private float sn = 3.0f;
+    private float sensitivity = 3.0f;
     private int lives = 5;
     /// <summary>
     /// Set but not read here.
@@ -39,7 +39,7 @@ public class Player : MonoBehaviour
 
     private void Awake()
     {
-        fruit = new List<Fruit>();
+        fruits = new List<Fruit>();
         rigidbody = GetComponent<Rigidbody>();
         // An object named "Manager" carrying SlimeManager must exist before Awake runs.
         manager = GameObject.Find("Manager").GetComponent<SlimeManager>();
@@ -86,7 +86,7 @@ public class Player : MonoBehaviour
 
         text.text = number.ToString();
         donutsNumber.text = cn.ToString();
-        fruitText.text = fruit.Count.ToString();
+        fruitText.text = fruits.Count.ToString();
 
         // Checked every frame, so GameOver repeats for as long as lives stay at or below zero.
         if (lives <= 0)
@@ -110,7 +110,7 @@ public class Player : MonoBehaviour
     {
         if (rotate.Horizontal() != 0)
         {
-            float yRotation = rotate.Horizontal() * sn;
+            float yRotation = rotate.Horizontal() * sensitivity;
             // Adds the quaternion's y component, not an angle, to the yaw step.
             yRotation += transform.rotation.y;
             transform.Rotate(0, yRotation, 0);
@@ -149,7 +149,7 @@ public class Player : MonoBehaviour
                             }
                             else if (hit.collider.gameObject.tag == "Fruit")
                             {
-                                fruit.Add(currentObject as Fruit);
+                                fruits.Add(currentObject as Fruit);
                             }
                             else
                             {
@@ -178,20 +178,20 @@ public class Player : MonoBehaviour
 
     private void Throw()
     {
-        if (fruit.Count > 0)
+        if (fruits.Count > 0)
         {
             if (isThrow)
             {
                 // Throws the last fruit caught, making the list work as a stack.
-                fruit[fruit.Count - 1].isCatch = false;
-                fruit[fruit.Count - 1].transform.position = target.transform.position;
-                fruit[fruit.Count - 1].collider.isTrigger = false;
-                fruit[fruit.Count - 1].transform.forward = target.transform.forward;
+                fruits[fruits.Count - 1].isCatch = false;
+                fruits[fruits.Count - 1].transform.position = target.transform.position;
+                fruits[fruits.Count - 1].collider.isTrigger = false;
+                fruits[fruits.Count - 1].transform.forward = target.transform.forward;
                 // The fruit was deactivated on arrival, so it is reactivated at the throw point
                 // first.
-                fruit[fruit.Count - 1].gameObject.SetActive(true);
-                fruit[fruit.Count - 1].Throw();
-                fruit.Remove(fruit[fruit.Count - 1]);
+                fruits[fruits.Count - 1].gameObject.SetActive(true);
+                fruits[fruits.Count - 1].Throw();
+                fruits.Remove(fruits[fruits.Count - 1]);
                 isThrow = false;
                 // Throws are limited to one per second.
                 StartCoroutine(stopThrow());

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pools donuts and slimes; items before the index are handed out, items after it are free.
+/// Pools donuts and slimes; items before each list's index are handed out, items after it are
+/// free.
 /// </summary>
 public class SlimeManager : MonoBehaviour
 {
@@ -10,8 +11,8 @@ public class SlimeManager : MonoBehaviour
     private СoncreteSlime сoncreteSlime;
     private List<GameObject> slimeList = new List<GameObject>();
     private List<GameObject> donutList = new List<GameObject>();
-    private int index;
-    private int indexD;
+    private int slimeIndex;
+    private int donutIndex;
 
     public GameObject[] slimeArray;
     public GameObject donuts;
@@ -72,24 +73,21 @@ public class SlimeManager : MonoBehaviour
         GameObject slime;
         // Pooled slimes are never returned, so after 150 every call loads and instantiates a new
         // one.
-        if (index < slimeList.Count)
+        if (slimeIndex < slimeList.Count)
         {
-            slime = slimeList[index];
-            ++index;
+            slime = slimeList[slimeIndex];
+            ++slimeIndex;
 
             return slime;
         }
         else
         {
-            int index = UnityEngine.Random.Range(0, 6);
             // Picks one of the six enum values; the prefab is loaded by its name followed by
             // "Model".
-            сoncreteSlime = (СoncreteSlime)index;
+            сoncreteSlime = (СoncreteSlime)UnityEngine.Random.Range(0, 6);
 
             slime = Resources.Load<GameObject>(сoncreteSlime.ToString() + "Model");
-            GameObject newSlime = Instantiate(slime);
-
-            return newSlime;
+            return Instantiate(slime);
         }
     }
 
@@ -97,10 +95,10 @@ public class SlimeManager : MonoBehaviour
     {
         GameObject donut;
 
-        if (indexD < donutList.Count)
+        if (donutIndex < donutList.Count)
         {
-            donut = donutList[indexD];
-            ++indexD;
+            donut = donutList[donutIndex];
+            ++donutIndex;
 
             return donut;
         }
@@ -108,9 +106,7 @@ public class SlimeManager : MonoBehaviour
         {
             // Donuts made after the pool is empty are not added to donutList.
             donut = Resources.Load<GameObject>("Donuts");
-            GameObject newDonut = Instantiate(donut);
-
-            return newDonut;
+            return Instantiate(donut);
         }
     }
 
@@ -123,6 +119,6 @@ public class SlimeManager : MonoBehaviour
         bool pooled = donutList.Remove(donut);
         donutList.Add(donut);
 
-        if (pooled) --indexD;
+        if (pooled) --donutIndex;
     }
 }
