@@ -94,9 +94,8 @@ public class Menu_1 : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         Debug.Log(eventData.pointerCurrentRaycast.gameObject);
-        // The double negative means this fires when the options panel is open and the click landed
-        // outside it.
-        if (!eventData.pointerCurrentRaycast.gameObject.Equals(optionPanel.gameObject) & !optionsEnabled==false)
+        // Fires when the options panel is open and the click landed outside it.
+        if (!eventData.pointerCurrentRaycast.gameObject.Equals(optionPanel.gameObject) & optionsEnabled)
         {
             StartCoroutine(CloseOptions());
         }

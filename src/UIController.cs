@@ -50,7 +50,7 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            text.text = 0 + ":" + "00";
+            text.text = "0:00";
         }
 
         // Once the clock reaches zero this runs on every frame, so EndGame repeats each frame and
